@@ -14,8 +14,8 @@ public class seqToTutorial : MonoBehaviour {
 	private const int SCENE_MODE03_NUM = 3;
 	
 	private const int PAGE_GROW_NUM = 0;
-	private const int PAGE_SHOP_NUM = 2;
-	private const int PAGE_PICT_NUM = 3;
+	private const int PAGE_SHOP_NUM = 1;
+	private const int PAGE_PICT_NUM = 2;
 	
 	public struct DocData{
 		public MeshManager.MeshData page;
