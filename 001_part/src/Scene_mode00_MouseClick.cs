@@ -2,17 +2,17 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public class Scene_temp_MouseClick : MonoBehaviour
+public class Scene_mode00_MouseClick : MonoBehaviour
 {
-	private NodeObject nodeObject;
-	private ArrayList nodeObjectArray;
+	protected NodeObject nodeObject;
+	protected ArrayList nodeObjectArray;
 
 	private string[] mouseTarget;
 
 	private RaycastHit hit;
 
-	private string currentModeSelected;
-	private string currentModeStands;
+	protected string currentModeSelected;
+	protected string currentModeStands;
 
 	private int nextSceneNum;
 
@@ -22,15 +22,28 @@ public class Scene_temp_MouseClick : MonoBehaviour
 
 	public bool endOn{ get; set;}
 
+	// Scene_mode00.Awake may narrow it before Start runs
+	public int rayRange{ get; set;} = 1000;
+
+	public bool feedDialogFlg{ get; private set;}
+
+	// 開いているダイアログ（※ダイアログの子）
+	private string dialogName;
+
+	// 栽培の説明中
+	private bool tutorialFlg;
+
+	private string[] dialogTarget = new string[]{ "・ダイアログ:エサ", "・ダイアログ:図鑑", "・ダイアログ:カビ" };
+
 	// Use this for initialization
-	void Start ()
+	protected virtual void Start ()
 	{
 		init ();
 
 		mouseTarget = new string[]{ "・お店:有効", "・図鑑:有効", "・栽培:有効", "・解説:有効" };
 		// Must run after init(), which clears this list, and expects a Scene_mode00 component on
 		// the object named "Main Camera".
-		nodeObjectArray = GameObject.Find ("Main Camera").GetComponent<Scene_mode00> ().nodeObjectArray;
+		nodeObjectArray = sceneNodeObjectArray ();
 
 	}
 
@@ -51,6 +64,9 @@ public class Scene_temp_MouseClick : MonoBehaviour
 		mouseClickOn = false;
 		nextFlg = false;
 		endOn = false;
+		feedDialogFlg = false;
+		dialogName = string.Empty;
+		tutorialFlg = false;
 	}
 	
 	// Update is called once per frame
@@ -64,19 +80,25 @@ public class Scene_temp_MouseClick : MonoBehaviour
 			endOn = true;
 		}
 
-		//マウスをクリックしたら
-		if (Input.GetMouseButtonDown (0)) {
+		//マウスをクリックしたら（説明中は受け付けない）
+		if (Input.GetMouseButtonDown (0) && !(GetComponent<seqToTutorial> () != null && GetComponent<seqToTutorial> ().tutorial_active ())) {
 			//クリックした位置に対してRayを飛ばす
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 
 			//Rayの当たったオブジェクトの情報を格納する変数
 			//Rayの飛ばせる距離
-			if (Physics.Raycast (ray, out hit, 1000)) {
+			if (Physics.Raycast (ray, out hit, rayRange)) {
 				//当たったオブジェクトの名前
 				targetMatch (hit);
 			}
 			
 			
+		}
+
+		// 説明が終わったら説明中フラグを戻す
+		if (tutorialFlg && !GetComponent<seqToTutorial> ().tutorial_active ()) {
+			tutorialFlg = false;
+			GetComponent<Scene_mode00> ().tutorialFlg = false;
 		}
 
 		// The scene index maps 0 to growing, 1 to shop, 2 to encyclopedia and 3 to guide, matching
@@ -115,6 +137,8 @@ public class Scene_temp_MouseClick : MonoBehaviour
 				nodeObject.self.AddComponent<BoxCollider> ();
 			}
 		}
+
+		sceneSetCollider ();
 	}
 
 	/// <summary>
@@ -145,6 +169,9 @@ public class Scene_temp_MouseClick : MonoBehaviour
 			}
 
 		}
+
+		// フッター以外はシーンの処理へ
+		sceneTargetMatch (hit.collider.gameObject.name);
 
 	}
 
@@ -284,5 +311,221 @@ public class Scene_temp_MouseClick : MonoBehaviour
 
 		GetComponent<Scene_mode_base>().seqFadeOut(true);
 
+	}
+
+	/// <summary>
+	/// このシーンのノード（フッターもここから探す）
+	/// </summary>
+	protected virtual ArrayList sceneNodeObjectArray ()
+	{
+		return GameObject.Find ("Main Camera").GetComponent<Scene_mode00> ().nodeObjectArray;
+	}
+
+	/// <summary>
+	/// フッター以外のコライダー追加
+	/// </summary>
+	protected virtual void sceneSetCollider ()
+	{
+		// エサボタンはエサ切れのとき resetFeedButton で押せるようになる
+	}
+
+	/// <summary>
+	/// フッター以外の当たり判定
+	/// </summary>
+	protected virtual void sceneTargetMatch (string targetName)
+	{
+		GameData gameData = GameData.getInstance ();
+
+		//開いているダイアログ
+		if (targetName.Equals (dialogName)) {
+
+			switch (targetName) {
+
+			case "・ダイアログ:エサ":
+				gameData.feeding ();
+				feedDialogFlg = false;
+
+				// エサが切れるまで押せない（resetFeedButton で戻す）
+				nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, "・エサ:有効");
+				Destroy (nodeObject.self.GetComponent<BoxCollider> ());
+				break;
+
+			case "・ダイアログ:図鑑":
+				GetComponent<Scene_mode00> ().newDictEndFlg = true;
+
+				// 全種類生まれていればコンプ
+				int flag = 2;
+				for (int k = 1; k <= GameData.NAMEKO_KINDS; k++) {
+					if (gameData.bornFlagAtIndex (k) == 0) {
+						flag = 0;
+					}
+				}
+				gameData.setGameFlagAtIndex (4, flag);
+				break;
+			}
+
+			SoundUtil.soundPlayOnShotNamekoSE (1);
+			closeDialog ();
+			return;
+		}
+
+		//エサボタン
+		if (targetName.Equals ("・エサ:有効")) {
+
+			nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, "・エサ:選択");
+			nodeObject.visible = true;
+
+			nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, "・エサ:有効");
+			nodeObject.visible = false;
+
+			SoundUtil.soundPlayOnShotNamekoSE (1);
+			feedDialogFlg = true;
+			openDialog ("・ダイアログ:エサ");
+			return;
+		}
+
+		//なめこ収穫
+		ArrayList namekoItems = gameData.namekoItems;
+		for (int i = 0; i < namekoItems.Count; i++) {
+
+			GameDataNameko nameko = (GameDataNameko)namekoItems [i];
+			if (targetName.Equals (nameko.getBindGameObjectName (i))) {
+
+				nameko.mode = 2;
+				nameko.soundFlg = true;
+				nameko.removeIdolMotion ();
+				nameko.namekoHarvest ();
+				Destroy (ArrayUtil.getNodeObject (nodeObjectArray, targetName).self.GetComponent<BoxCollider> ());
+				SoundUtil.soundPlayOnShotNamekoSE (2);
+			}
+		}
+
+		//カビ取り
+		for (int i = 0; i < 3; i++) {
+
+			if (targetName.Equals (moldName (i))) {
+
+				gameData.setMoldItemIndex (i, 0);
+				moldClickOff (i);
+				SoundUtil.soundPlayOnShotNamekoSE (2);
+			}
+		}
+	}
+
+	/// <summary>
+	/// 図鑑に新しく載ったダイアログ
+	/// </summary>
+	public void startNewDictDialog ()
+	{
+		openDialog ("・ダイアログ:図鑑");
+	}
+
+	/// <summary>
+	/// カビの説明ダイアログ
+	/// </summary>
+	public void startMoldDialog ()
+	{
+		openDialog ("・ダイアログ:カビ");
+	}
+
+	/// <summary>
+	/// 栽培のチュートリアル（初回）
+	/// </summary>
+	public void startTutorial ()
+	{
+		GetComponent<seqToTutorial> ().tutorial_push (0);
+		GetComponent<Scene_mode00> ().tutorialFlg = true;
+		tutorialFlg = true;
+		GameData.getInstance ().setGameFlagAtIndex (1, 1);
+	}
+
+	/// <summary>
+	/// 育ったなめこをクリック可能に
+	/// </summary>
+	public void namekoClickOn (int i)
+	{
+		GameDataNameko nameko = (GameDataNameko)GameData.getInstance ().namekoItems [i];
+		nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, nameko.getBindGameObjectName (i));
+		nodeObject.self.AddComponent<BoxCollider> ();
+	}
+
+	public void moldClickOn (int i)
+	{
+		nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, moldName (i));
+		nodeObject.self.AddComponent<BoxCollider> ();
+	}
+
+	public void moldClickOff (int i)
+	{
+		nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, moldName (i));
+		Destroy (nodeObject.self.GetComponent<BoxCollider> ());
+	}
+
+	private string moldName (int i)
+	{
+		return "・カビ_" + (i + 1) + ":本体";
+	}
+
+	/// <summary>
+	/// エサ切れでエサボタンを押せるように戻す（一度だけ）
+	/// </summary>
+	public void resetFeedButton ()
+	{
+		nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, "・エサ:有効");
+		if (nodeObject.self.GetComponent<BoxCollider> () == null) {
+
+			nodeObject.visible = true;
+			nodeObject.self.AddComponent<BoxCollider> ();
+
+			nodeObject = ArrayUtil.getNodeObject (nodeObjectArray, "・エサ:選択");
+			nodeObject.visible = false;
+		}
+	}
+
+	/// <summary>
+	/// ダイアログを開く（そのダイアログだけ表示、レイ10でダイアログだけ当たる）
+	/// </summary>
+	private void openDialog (string name)
+	{
+		foreach (string dialog in dialogTarget) {
+			ArrayUtil.getNodeObject (nodeObjectArray, dialog).visible = dialog.Equals (name);
+		}
+		ArrayUtil.getNodeObject (nodeObjectArray, name).self.AddComponent<BoxCollider> ();
+
+		dialogName = name;
+		rayRange = 10;
+		GetComponent<Scene_mode_base> ().dialogEventFlg = true;
+
+		playDialogMotion ("ダイアログ退場", "ダイアログ登場");
+	}
+
+	/// <summary>
+	/// ダイアログを閉じる
+	/// </summary>
+	private void closeDialog ()
+	{
+		Destroy (ArrayUtil.getNodeObject (nodeObjectArray, dialogName).self.GetComponent<BoxCollider> ());
+
+		dialogName = string.Empty;
+		rayRange = 1000;
+		GetComponent<Scene_mode_base> ().dialogEventFlg = false;
+
+		playDialogMotion ("ダイアログ登場", "ダイアログ退場");
+	}
+
+	/// <summary>
+	/// ※ダイアログのモーションを止めて、もう一方を頭から動かす
+	/// </summary>
+	private void playDialogMotion (string stopName, string startName)
+	{
+		SceneWorkUtil sceneWork = new SceneWorkUtil ();
+		ArrayList motionItems = GetComponent<Scene_mode00> ().motionItems;
+
+		sceneWork.removeMotionTimer (sceneWork.searchMotionItems (motionItems, stopName));
+
+		MotionModel model = sceneWork.searchMotionItems (motionItems, startName);
+		MotionValue mv = model.m_ValueArray [0];
+		mv.framePosition = mv.minPositon;
+		sceneWork.setMotionTimer (model);
 	}
 }
