@@ -16,6 +16,7 @@ public class PMNumberManager {
 
 	private class NumberEntry {
 		public InitParam param;
+		public string anim;
 		public float[] rect;
 		public Vector2 pos;
 		public float scale;
@@ -81,6 +82,7 @@ public class PMNumberManager {
 			if(rect != null){
 				NumberEntry entry = new NumberEntry();
 				entry.param = param;
+				entry.anim = anim;
 				entry.rect = rect;
 				entry.pos = pos;
 				entry.scale = scale;
@@ -108,7 +110,8 @@ public class PMNumberManager {
 				obj = new GameObject("_" + entry.param.name + "_" + i);
 				digitObjects.Add(obj);
 			}
-			obj.name = "_" + entry.param.name + "_" + i;
+			// 名前にフレーム名 (どの数字か) を付ける
+			obj.name = "_" + entry.param.name + "_" + i + ":" + entry.anim;
 
 			// アトラスは左上原点、uv は左下原点
 			CreateGameObject.setupQuad(obj, true,
