@@ -16,10 +16,7 @@ public class GrowingTests
 	{
 		Play.inScene(host, "Scene_title");
 		Play.until(host, () => Play.tappable("・背景"));
-		host.run("tap ・背景");
-		Play.inScene(host, "Scene_mode00");
-		Play.until(host, () => Play.tappable("・お店:有効"));
-		return host;
+		return Play.growing(host);
 	}
 
 	static T part<T>() where T : Component

@@ -17,9 +17,7 @@ public class GuideAndBookTests
 			g.setGameFlagAtIndex(5, 1);
 			if (prepare != null) prepare(g);
 		});
-		host.run("tap ・背景");
-		Play.inScene(host, "Scene_mode00");
-		Play.until(host, () => Play.tappable(button));
+		Play.growing(host);
 		host.run("tap " + button);
 		Play.inScene(host, scene);
 		Play.until(host, () => Play.tappable("・栽培:有効"));

@@ -69,4 +69,13 @@ static class Play
 		until(host, () => tappable("・背景"));
 		return host;
 	}
+
+	// From a title that takes taps to a growing scene whose footer takes taps.
+	public static Host growing(Host host)
+	{
+		host.run("tap ・背景");
+		inScene(host, "Scene_mode00");
+		until(host, () => tappable("・お店:有効"));
+		return host;
+	}
 }

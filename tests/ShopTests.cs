@@ -16,9 +16,7 @@ public class ShopTests
 			g.feeding();
 			prepare?.Invoke(g);
 		});
-		host.run("tap ・背景");
-		Play.inScene(host, "Scene_mode00");
-		Play.until(host, () => Play.tappable("・お店:有効"));
+		Play.growing(host);
 		host.run("tap ・お店:有効");
 		Play.inScene(host, "Scene_mode01");
 		Play.until(host, () => Play.tappable("・加湿器:有効"));
