@@ -41,8 +41,8 @@ public class Scene_mode00_MouseClick : MonoBehaviour
 		init ();
 
 		mouseTarget = new string[]{ "・お店:有効", "・図鑑:有効", "・栽培:有効", "・解説:有効" };
-		// Must run after init(), which clears this list, and expects a Scene_mode00 component on
-		// the object named "Main Camera".
+		// Must run after init(), which clears this list; the scene's own component (Scene_mode00
+		// on the object named "Main Camera" here) gives it.
 		nodeObjectArray = sceneNodeObjectArray ();
 
 	}
