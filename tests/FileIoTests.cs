@@ -5,7 +5,8 @@ using Xunit;
 
 public class FileIoTests
 {
-	static readonly List<uint> DATA = new List<uint> { 1, 0xFFFFFFFF, 123456, 0 };
+	// The last value's bytes (F0 90 80 80) read as text are one character outside the BMP.
+	static readonly List<uint> DATA = new List<uint> { 1, 0xFFFFFFFF, 123456, 0, 0x808090F0 };
 
 	static void fresh()
 	{
@@ -54,5 +55,10 @@ public class FileIoTests
 		Assert.True(FileIo.load("P", back));
 		Assert.Equal(DATA, back);
 		Assert.False(FileIo.load("missing", new List<uint>()));
+
+		Assert.True(FileIo.save2("Q", DATA));
+		back = new List<uint>();
+		Assert.True(FileIo.load2("Q", back));
+		Assert.Equal(DATA, back);
 	}
 }

@@ -264,9 +264,9 @@ public static class  FileIo
 			for(int index= 0 ; index < 8 ; index ++){
 				MagioArray[index] = br.ReadUInt32();
 			}
-			// Reading goes on until PeekChar reports the end of the stream. A trailing part
+			// Reading goes on until the end of the stream. A trailing part
 			// shorter than 4 bytes throws EndOfStreamException, and the load returns false.
-			while (br.PeekChar () != -1) {
+			while (br.BaseStream.Position < br.BaseStream.Length) {
 				uint value = br.ReadUInt32 ();
 				Lists.Add (value);
 				readByteCount ++;
@@ -463,7 +463,7 @@ public static class  FileIo
 			br = new BinaryReader(System.IO.File.Open( fullPath, FileMode.Open));
 			
 			// There is no integrity check, so any whole number of 4-byte values loads as success.
-			while (br.PeekChar () != -1) {
+			while (br.BaseStream.Position < br.BaseStream.Length) {
 				uint value = (uint)br.ReadInt32 ();
 				Lists.Add (value);
 				readByteCount ++;
@@ -589,7 +589,7 @@ public static class  FileIo
 		{
 			br = new BinaryReader(System.IO.File.Open( fullPath, FileMode.Open));
 			
-			while (br.PeekChar () != -1) {
+			while (br.BaseStream.Position < br.BaseStream.Length) {
 				uint value = (uint)br.ReadInt32 ();
 				Lists.Add (value);
 				readByteCount ++;
