@@ -401,8 +401,8 @@ public class EffectUtil
 		float retParam = 0;
 		long cT = System.DateTime.Now.Ticks;
 		// 導出
-		if (cT > tgTime) {
-			// 現在がタイマーの終了予定を超えている場合
+		if (cT >= tgTime) {
+			// 現在がタイマーの終了予定に達している場合
 			retParam = 1.0f;
 		} else {
 			long t = cT - stTime;

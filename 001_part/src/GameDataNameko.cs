@@ -608,7 +608,7 @@ public class GameDataNameko {
 	
 	
 	private System.TimeSpan compareByBornData( GameDataNameko item ) {
-		return ( deadDate - item.deadDate ).Duration() ;
+		return ( bornDate - item.bornDate ).Duration() ;
 	}
 	
 	

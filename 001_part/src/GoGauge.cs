@@ -182,9 +182,9 @@ public class GoGauge : MonoBehaviour {
 		if (inputValue == valueMax) {
 			return width;		
 		}else {
-			// The division is integer before the +0.5. For example, 156*1/200 = 0, which is then
+			// Rounded to the nearest whole width. For example, 156*1/400 rounds to 0, which is then
 			// forced to 1 so that any positive value stays visible.
-			int res = (int) (width * inputValue / valueMax + 0.5f);
+			int res = (int) ((float)width * inputValue / valueMax + 0.5f);
 			if (res == 0 && inputValue > 0) {
 				res = 1;
 			}

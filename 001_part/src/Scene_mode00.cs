@@ -174,7 +174,7 @@ public class Scene_mode00 : MonoBehaviour
     foreach (MotionModel mm in motionItems)
     {
       MotionJoint joint = mm.m_JointArray[0];
-      if (joint.bindName != "本体" || joint.bindName != "・原木")
+      if (joint.bindName != "本体" && joint.bindName != "・原木")
       {
         sceneWork.createMotionControl(mm, nodeObjectArray);
       }
