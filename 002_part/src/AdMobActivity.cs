@@ -4,8 +4,8 @@ using UnityEngine;
 public class AdMobActivity : MonoBehaviour {
 
 	/// <summary>
-	/// Each call builds a fresh AndroidJavaClass bound to the named Java class; the name must match
-	/// the native plugin exactly, or every call below fails at runtime.
+	/// Each call builds a fresh AndroidJavaClass bound to the named Java class, which the caller
+	/// disposes; the name must match the native plugin exactly, or every call below fails at runtime.
 	/// </summary>
 	static AndroidJavaClass GetPluginClass(){
 	 return new AndroidJavaClass("jp.co.talroto.funghiGardeningKit.AdMobActivity");
@@ -13,34 +13,34 @@ public class AdMobActivity : MonoBehaviour {
 		
 	public static void startAds()
 	{
-	GetPluginClass().CallStatic("startAds");
+	using (AndroidJavaClass plugin = GetPluginClass()) plugin.CallStatic("startAds");
 	}
 
 	public static void stopAds()
 	{
-	GetPluginClass().CallStatic("stopAds");
+	using (AndroidJavaClass plugin = GetPluginClass()) plugin.CallStatic("stopAds");
 	}
 
 	public static int mannerMode()
 	{
 		// The Java method must return an int here, since CallStatic<int> fixes the JNI return
 		// type.
-		return GetPluginClass().CallStatic<int>("mannerMode");
+		using (AndroidJavaClass plugin = GetPluginClass()) return plugin.CallStatic<int>("mannerMode");
 	}
 
 	public static  int AvailMem()
 	{
-		return GetPluginClass().CallStatic<int>("AvailMem");
+		using (AndroidJavaClass plugin = GetPluginClass()) return plugin.CallStatic<int>("AvailMem");
 	}
 
 	public static  int Threshold()
 	{
-		return GetPluginClass().CallStatic<int>("Threshold");
+		using (AndroidJavaClass plugin = GetPluginClass()) return plugin.CallStatic<int>("Threshold");
 	}
 
 	public static bool LowMemory()
 	{
-		return GetPluginClass().CallStatic<bool>("LowMemory");
+		using (AndroidJavaClass plugin = GetPluginClass()) return plugin.CallStatic<bool>("LowMemory");
 	}
 		
 }

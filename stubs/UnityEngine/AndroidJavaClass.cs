@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine;
 
-public class AndroidJavaClass
+public class AndroidJavaClass : IDisposable
 {
 	public AndroidJavaClass(string className)
 	{
@@ -17,5 +17,9 @@ public class AndroidJavaClass
 	public T CallStatic<T>(string methodName, params object[] args)
 	{
 		return default(T);
+	}
+
+	public void Dispose()
+	{
 	}
 }
